@@ -1,9 +1,20 @@
 using System;
+using Newtonsoft.Json.Linq;
 
 namespace ZalreTo.Api
 {
     class DBApi
     {
+        public void Post1(string url, string json, string autorizacion = null)
+        {
+            var registro = new Save_Guia().Post(url, json, autorizacion) as JObject ?? new JObject();
+            Valores.Id = (int?)registro["Id"] ?? 0;
+            Valores.User = (string)registro["User"] ?? string.Empty;
+            Valores.Pin = (int?)registro["Pin"] ?? 0;
+            Valores.Device_Id = (string)registro["Device_Id"];
+            Valores.Note = (string)registro["Note"] ?? string.Empty;
+            Valores.Url = (string)registro["Url"] ?? string.Empty;
+        }
     }
 
     class Save_Guia 
