@@ -1,15 +1,59 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using Xamarin.Forms;
 using Xunit;
 
-// The app's jobs, run as the phone runs them: MainActivity -> App -> pages -> DBApi/Save_Guia -> server.
+// The app's jobs, run as the phone runs them: MainActivity -> App -> pages -> DBApi/Save_Guia -> the server replacement.
 public class Jobs
 {
+    static readonly string Server = "http://127.0.0.1:" + FreePort();
     readonly StringWriter terminal = new();
+
+    static Jobs()
+    {
+        var arguments = new[] { "--urls", Server };
+        Task.Run(() => Assembly.Load("Server").EntryPoint.Invoke(null, [arguments]));
+        for (var tries = 0; tries < 100 && !Listening(new Uri(Server).Port); tries++)
+            Thread.Sleep(100);
+        Environment.SetEnvironmentVariable("ZALRETO_TRACKING", Server);
+        Environment.SetEnvironmentVariable("ZALRETO_API", Server);
+    }
 
     public Jobs()
     {
         Console.SetOut(terminal);
         Phone.Launch();
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            new TcpClient("127.0.0.1", port).Dispose();
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
+
+    static Page LogIn(string user, string pin)
+    {
+        Phone.Input("txtUser=" + user);
+        Phone.Input("txtPassword=" + pin);
+        Phone.Input("Login");
+        return Application.Current.MainPage;
     }
 
     [Fact]
@@ -19,5 +63,15 @@ public class Jobs
         Assert.NotNull(login.FindByName<Entry>("txtUser"));
         Assert.NotNull(login.FindByName<Entry>("txtPassword"));
         Assert.Contains(login.Views, view => view is Button button && button.Text == "Login");
+    }
+
+    [Fact]
+    public void LogInNeedsTheDevicesPin()
+    {
+        Assert.Equal("PIN error!!", LogIn("12345", "abcd").FindByName<Label>("LblResult").Text);
+        Assert.Equal("Pin Error!!", LogIn("12345", "2222").FindByName<Label>("LblResult").Text);
+        var page = Assert.IsType<ZalreTo.Page>(LogIn("12345", "1111"));
+        Assert.Equal("a1b2c3d4e5f12345", page.FindByName<Label>("ID_Device").Text);
+        Assert.Equal("REF-0001", page.FindByName<Entry>("Datos").Text);
     }
 }

@@ -64,7 +64,7 @@ namespace ZalreTo
 
                     using (HttpClient client = HttpClientFactory.Create())
                     {
-                        var baseUrl = "https://api.zalreto.example/api/User/SaveImage";
+                        var baseUrl = Servicios.Api + "/api/User/SaveImage";
                         string foto = miFoto.Path;
                         string Id = Valores.Device_Id.ToString();
 
@@ -111,7 +111,7 @@ namespace ZalreTo
                     Note = Datos.Text
 
                 });
-                Save_Guia.Post("https://api.zalreto.example/api/User/Update",Llavejson,null);
+                Save_Guia.Post(Servicios.Api + "/api/User/Update",Llavejson,null);
                 return;
             }
             catch (Exception ex)

@@ -2,7 +2,9 @@
 // (POST /api/User/Update, /api/User/SaveImage), working on the devices in devices.json beside it.
 using System.Text.Json;
 
-var app = WebApplication.Create(args);
+var builder = WebApplication.CreateBuilder(args);
+builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+var app = builder.Build();
 var devices = JsonSerializer.Deserialize<List<Device>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")));
 var valores = new JsonSerializerOptions();
 

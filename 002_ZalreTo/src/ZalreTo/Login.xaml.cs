@@ -32,7 +32,7 @@ namespace ZalreTo
                     User = Convert.ToString(txtUser.Text),
                     Pin = Convert.ToInt32(txtPassword.Text),
                 });
-                dBApi.Post1("https://tracking-service.example/api/User", user, null);
+                dBApi.Post1(Servicios.Tracking + "/api/User", user, null);
                 if (Valores.Device_Id != null)
                 {
                     LblResult.TextColor = Color.Green;

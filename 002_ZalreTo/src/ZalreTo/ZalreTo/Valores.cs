@@ -1,3 +1,5 @@
+using System;
+
 namespace ZalreTo
 {
     class Valores
@@ -8,5 +10,12 @@ namespace ZalreTo
         public static string Device_Id { get; set; }
         public static string Note { get; set; }
         public static string Url { get; set; }
+    }
+
+    // The two services' addresses: a setting each, whose default is the service's own address.
+    class Servicios
+    {
+        public static string Tracking => Environment.GetEnvironmentVariable("ZALRETO_TRACKING") ?? "https://tracking-service.example";
+        public static string Api => Environment.GetEnvironmentVariable("ZALRETO_API") ?? "https://api.zalreto.example";
     }
 }
