@@ -8,11 +8,12 @@ using Xunit;
 public class Jobs
 {
     static readonly string Server = "http://127.0.0.1:" + FreePort();
+    static readonly string Images = Directory.CreateTempSubdirectory().FullName;
     readonly StringWriter terminal = new();
 
     static Jobs()
     {
-        var arguments = new[] { "--urls", Server };
+        var arguments = new[] { "--urls", Server, "--Images", Images };
         Task.Run(() => Assembly.Load("Server").EntryPoint.Invoke(null, [arguments]));
         for (var tries = 0; tries < 100 && !Listening(new Uri(Server).Port); tries++)
             Thread.Sleep(100);
@@ -73,5 +74,49 @@ public class Jobs
         var page = Assert.IsType<ZalreTo.Page>(LogIn("12345", "1111"));
         Assert.Equal("a1b2c3d4e5f12345", page.FindByName<Label>("ID_Device").Text);
         Assert.Equal("REF-0001", page.FindByName<Entry>("Datos").Text);
+    }
+
+    [Fact]
+    public void SaveTextKeepsTheNoteForTheNextLogIn()
+    {
+        LogIn("67890", "2222");
+        Phone.Input("Datos=REF-0099");
+        Phone.Input("Save Text");
+        Phone.Input("Log out");
+        Assert.Equal("REF-0099", LogIn("67890", "2222").FindByName<Entry>("Datos").Text);
+    }
+
+    [Fact]
+    public void TrackOnMapOpensTheDevicesUrl()
+    {
+        LogIn("12345", "1111");
+        Phone.Input("Track On Map");
+        Assert.Contains("Browser: https://maps.example/track/1", terminal.ToString());
+    }
+
+    [Fact]
+    public void AddPhotoSendsThePictureUnderTheDeviceId()
+    {
+        var picture = Path.GetTempFileName();
+        File.WriteAllBytes(picture, [1, 2, 3, 4]);
+        Environment.SetEnvironmentVariable("ZALRETO_CAMERA", picture);
+        LogIn("12345", "1111");
+        Phone.Input("Add Photo");
+        Assert.Contains("[Good job] Image saved successfully", terminal.ToString());
+        Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(Images, "a1b2c3d4e5f12345")));
+
+        Environment.SetEnvironmentVariable("ZALRETO_API", "http://127.0.0.1:" + FreePort());
+        Phone.Input("Add Photo");
+        Environment.SetEnvironmentVariable("ZALRETO_API", Server);
+        Assert.Contains("[Alert!] Error saving image", terminal.ToString());
+    }
+
+    [Fact]
+    public void LogOutClearsTheDevice()
+    {
+        LogIn("12345", "1111");
+        Phone.Input("Log out");
+        Assert.IsType<ZalreTo.Login>(Application.Current.MainPage);
+        Assert.Equal("Pin Error!!", LogIn("12345", "2222").FindByName<Label>("LblResult").Text);
     }
 }

@@ -43,7 +43,7 @@ namespace ZalreTo
                 var mediaOptions = new Plugin.Media.Abstractions.StoreCameraMediaOptions()
                 {
                     DefaultCamera = Plugin.Media.Abstractions.CameraDevice.Rear,
-                    Name = DateTime.Now.ToString(),
+                    Name = DateTime.Now.ToString("yyyyMMdd_HHmmss"),
                     Directory = "ZalreTo",
                     SaveToAlbum = true,
 

@@ -6,6 +6,7 @@ var builder = WebApplication.CreateBuilder(args);
 builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 var app = builder.Build();
 var devices = JsonSerializer.Deserialize<List<Device>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")));
+var images = Directory.CreateDirectory(app.Configuration["Images"] ?? "images").FullName;
 var valores = new JsonSerializerOptions();
 
 app.Use((context, next) =>
@@ -17,6 +18,14 @@ app.MapPost("/api/User", (Login login) => Results.Json(devices
     .Where(device => device.Device_Id.EndsWith(login.User) && device.Pin == login.Pin)
     .Select(device => new { device.Id, login.User, device.Pin, device.Device_Id, device.Note, device.Url })
     .FirstOrDefault(), valores));
+app.MapPost("/api/User/Update", (Device update) => devices.Find(device => device.Id == update.Id).Note = update.Note);
+app.MapPost("/api/User/SaveImage", async (HttpRequest request) =>
+{
+    var archivo = (await request.ReadFormAsync()).Files["archivo"];
+    using (var stored = File.Create(Path.Combine(images, archivo.FileName)))
+        await archivo.CopyToAsync(stored);
+    Console.WriteLine($"Saved image {archivo.FileName}, {archivo.Length} bytes");
+});
 app.Run();
 
 record Login(string User, int Pin);
