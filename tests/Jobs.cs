@@ -57,6 +57,13 @@ public class Jobs
         return Application.Current.MainPage;
     }
 
+    static void TapWith(string setting, string address, string button)
+    {
+        Environment.SetEnvironmentVariable(setting, address);
+        Phone.Input(button);
+        Environment.SetEnvironmentVariable(setting, Server);
+    }
+
     [Fact]
     public void StartShowsLogin()
     {
@@ -71,6 +78,8 @@ public class Jobs
     {
         Assert.Equal("PIN error!!", LogIn("12345", "abcd").FindByName<Label>("LblResult").Text);
         Assert.Equal("Pin Error!!", LogIn("12345", "2222").FindByName<Label>("LblResult").Text);
+        TapWith("ZALRETO_TRACKING", "http://127.0.0.1:" + FreePort(), "Login");
+        Assert.Equal("Connection error!!", Application.Current.MainPage.FindByName<Label>("LblResult").Text);
         var page = Assert.IsType<ZalreTo.Page>(LogIn("12345", "1111"));
         Assert.Equal("a1b2c3d4e5f12345", page.FindByName<Label>("ID_Device").Text);
         Assert.Equal("REF-0001", page.FindByName<Entry>("Datos").Text);
@@ -82,6 +91,9 @@ public class Jobs
         LogIn("67890", "2222");
         Phone.Input("Datos=REF-0099");
         Phone.Input("Save Text");
+        Assert.DoesNotContain("Error saving text", terminal.ToString());
+        TapWith("ZALRETO_API", Server + "/missing", "Save Text");
+        Assert.Contains("[Alert!] Error saving text", terminal.ToString());
         Phone.Input("Log out");
         Assert.Equal("REF-0099", LogIn("67890", "2222").FindByName<Entry>("Datos").Text);
     }
@@ -105,9 +117,12 @@ public class Jobs
         Assert.Contains("[Good job] Image saved successfully", terminal.ToString());
         Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(Images, "a1b2c3d4e5f12345")));
 
-        Environment.SetEnvironmentVariable("ZALRETO_API", "http://127.0.0.1:" + FreePort());
-        Phone.Input("Add Photo");
-        Environment.SetEnvironmentVariable("ZALRETO_API", Server);
+        TapWith("ZALRETO_API", "http://127.0.0.1:" + FreePort(), "Add Photo");
+        Assert.Contains("[Alert!] Error saving image", terminal.ToString());
+
+        terminal.GetStringBuilder().Clear();
+        TapWith("ZALRETO_API", Server + "/missing", "Add Photo");
+        Assert.DoesNotContain("Good job", terminal.ToString());
         Assert.Contains("[Alert!] Error saving image", terminal.ToString());
     }
 

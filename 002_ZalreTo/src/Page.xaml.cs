@@ -75,6 +75,7 @@ namespace ZalreTo
                             formData.Add(new StreamContent(fs), "archivo", Id);
 
                             var response1 = await client.PostAsync(baseUrl, formData);
+                            response1.EnsureSuccessStatusCode();
 
                             string S = formData.ToString();
                         }
@@ -101,7 +102,7 @@ namespace ZalreTo
             
         }
       
-        private void Save_Clicked(object sender, EventArgs e)
+        private async void Save_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -115,7 +116,10 @@ namespace ZalreTo
                 return;
             }
             catch (Exception ex)
-            { return; }
+            {
+                await DisplayAlert("Alert!", "Error saving text", "Ok");
+                return;
+            }
 
 
 

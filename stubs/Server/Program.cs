@@ -18,7 +18,7 @@ app.MapPost("/api/User", (Login login) => Results.Json(devices
     .Where(device => device.Device_Id.EndsWith(login.User) && device.Pin == login.Pin)
     .Select(device => new { device.Id, login.User, device.Pin, device.Device_Id, device.Note, device.Url })
     .FirstOrDefault(), valores));
-app.MapPost("/api/User/Update", (Device update) => devices.Find(device => device.Id == update.Id).Note = update.Note);
+app.MapPost("/api/User/Update", (Device update) => { devices.Find(device => device.Id == update.Id).Note = update.Note; });
 app.MapPost("/api/User/SaveImage", async (HttpRequest request) =>
 {
     var archivo = (await request.ReadFormAsync()).Files["archivo"];

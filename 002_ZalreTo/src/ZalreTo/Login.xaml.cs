@@ -47,10 +47,10 @@ namespace ZalreTo
 
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     LblResult.TextColor = Color.Red;
-                    LblResult.Text = "PIN error!!";
+                    LblResult.Text = ex is FormatException || ex is OverflowException ? "PIN error!!" : "Connection error!!";
                 }
 
 

@@ -34,6 +34,10 @@ namespace ZalreTo.Api
                 }
 
                 RestSharp.IRestResponse response = client.Execute(request);
+                if (!response.IsSuccessful)
+                {
+                    throw response.ErrorException ?? new Exception(response.StatusDescription);
+                }
                 var jsonString = Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content);
                 string encrip = Convert.ToString(Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content));
 
@@ -41,7 +45,7 @@ namespace ZalreTo.Api
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }      
     }
