@@ -29,7 +29,7 @@ namespace ZalreTo
             {
                 var user = JsonConvert.SerializeObject(new Class
                 {
-                    User = Convert.ToString(txtUser.Text),
+                    User = txtUser.Text,
                     Pin = Convert.ToInt32(txtPassword.Text),
                 });
                 dBApi.Post1(Servicios.Tracking + "/api/User", user, null);

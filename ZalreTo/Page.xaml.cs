@@ -24,8 +24,8 @@ namespace ZalreTo
         }
         private void data()
         {
-            ID_Device.Text = Valores.Device_Id.ToString();
-            Datos.Text = Valores.Note.ToString();
+            ID_Device.Text = Valores.Device_Id;
+            Datos.Text = Valores.Note;
         }
         public class Class
         {
@@ -54,10 +54,9 @@ namespace ZalreTo
 
                 if (LastFoto != null)
                 {
-                    MediaFile miFoto = LastFoto;
                     ImgCamere.Source = ImageSource.FromStream(() =>
                     {
-                        return miFoto.GetStream();
+                        return LastFoto.GetStream();
                     });
 
                     ObteneriHttpClienteFactory();
@@ -65,8 +64,8 @@ namespace ZalreTo
                     using (HttpClient client = HttpClientFactory.Create())
                     {
                         var baseUrl = Servicios.Api + "/api/User/SaveImage";
-                        string foto = miFoto.Path;
-                        string Id = Valores.Device_Id.ToString();
+                        string foto = LastFoto.Path;
+                        string Id = Valores.Device_Id;
 
                         using (MultipartFormDataContent formData = new MultipartFormDataContent())
                         {
@@ -76,17 +75,14 @@ namespace ZalreTo
 
                             var response1 = await client.PostAsync(baseUrl, formData);
                             response1.EnsureSuccessStatusCode();
-
-                            string S = formData.ToString();
                         }
                     }
 
                     await DisplayAlert("Good job", "Image saved successfully", "Ok");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string p = ex.Message;
                 await DisplayAlert("Alert!", "Error saving image", "Ok");
             }
 
@@ -113,12 +109,10 @@ namespace ZalreTo
 
                 });
                 Save_Guia.Post(Servicios.Api + "/api/User/Update",Llavejson,null);
-                return;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 await DisplayAlert("Alert!", "Error saving text", "Ok");
-                return;
             }
 
 
@@ -129,9 +123,9 @@ namespace ZalreTo
         {
             try
             {
-                await Browser.OpenAsync(Valores.Url.ToString(), BrowserLaunchMode.SystemPreferred);
+                await Browser.OpenAsync(Valores.Url, BrowserLaunchMode.SystemPreferred);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return;
             }

@@ -21,32 +21,22 @@ namespace ZalreTo.Api
     {
         public Object Post(string url, string json, string autorizacion=null)
         {
-            try
+            RestSharp.RestClient client = new RestSharp.RestClient(url);
+            var request = new RestSharp.RestRequest(RestSharp.Method.POST);
+            request.AddHeader("content-type", "application/json");
+            request.AddParameter("application/json", json, RestSharp.ParameterType.RequestBody);
+
+            if (autorizacion != null)
             {
-                RestSharp.RestClient client = new RestSharp.RestClient(url);
-                var request = new RestSharp.RestRequest(RestSharp.Method.POST);
-                request.AddHeader("content-type", "application/json");
-                request.AddParameter("application/json", json, RestSharp.ParameterType.RequestBody);
-
-                if (autorizacion != null)
-                {
-                    request.AddHeader("Authorization", autorizacion);
-                }
-
-                RestSharp.IRestResponse response = client.Execute(request);
-                if (!response.IsSuccessful)
-                {
-                    throw response.ErrorException ?? new Exception(response.StatusDescription);
-                }
-                var jsonString = Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content);
-                string encrip = Convert.ToString(Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content));
-
-                return  jsonString;
+                request.AddHeader("Authorization", autorizacion);
             }
-            catch (Exception ex)
+
+            RestSharp.IRestResponse response = client.Execute(request);
+            if (!response.IsSuccessful)
             {
-                throw;
+                throw response.ErrorException ?? new Exception(response.StatusDescription);
             }
+            return Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content);
         }      
     }
 }
