@@ -16,7 +16,7 @@ namespace ZalreTo
             InitializeComponent();
         }
 
-        public class Class
+        public class Credentials
         {
             public int Pin { get; set; }
             public string User { get; set; }
@@ -27,7 +27,7 @@ namespace ZalreTo
         {
             try
             {
-                var user = JsonConvert.SerializeObject(new Class
+                var user = JsonConvert.SerializeObject(new Credentials
                 {
                     User = txtUser.Text,
                     Pin = Convert.ToInt32(txtPassword.Text),

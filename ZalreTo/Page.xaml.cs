@@ -27,7 +27,7 @@ namespace ZalreTo
             ID_Device.Text = Valores.Device_Id;
             Datos.Text = Valores.Note;
         }
-        public class Class
+        public class ShipmentNote
         {
             public int Id { get; set; }
             public string Note { get; set; }
@@ -54,12 +54,12 @@ namespace ZalreTo
 
                 if (LastFoto != null)
                 {
-                    ImgCamere.Source = ImageSource.FromStream(() =>
+                    ImgCamera.Source = ImageSource.FromStream(() =>
                     {
                         return LastFoto.GetStream();
                     });
 
-                    ObteneriHttpClienteFactory();
+                    ObtenerHttpClienteFactory();
 
                     using (HttpClient client = HttpClientFactory.Create())
                     {
@@ -89,7 +89,7 @@ namespace ZalreTo
 
         }
 
-            private static object ObteneriHttpClienteFactory()
+            private static object ObtenerHttpClienteFactory()
         {
            
                 return new NotImplementedException();
@@ -102,7 +102,7 @@ namespace ZalreTo
         {
             try
             {
-                string Llavejson = JsonConvert.SerializeObject(new Class()
+                string Llavejson = JsonConvert.SerializeObject(new ShipmentNote()
                 {
                     Id = Valores.Id,
                     Note = Datos.Text

@@ -7,7 +7,7 @@ builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 var app = builder.Build();
 var devices = JsonSerializer.Deserialize<List<Device>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")));
 var images = Directory.CreateDirectory(app.Configuration["Images"] ?? "images").FullName;
-var valores = new JsonSerializerOptions();
+var pascalCase = new JsonSerializerOptions();
 
 app.Use((context, next) =>
 {
@@ -17,7 +17,7 @@ app.Use((context, next) =>
 app.MapPost("/api/User", (Login login) => Results.Json(devices
     .Where(device => device.Device_Id.EndsWith(login.User) && device.Pin == login.Pin)
     .Select(device => new { device.Id, login.User, device.Pin, device.Device_Id, device.Note, device.Url })
-    .FirstOrDefault(), valores));
+    .FirstOrDefault(), pascalCase));
 app.MapPost("/api/User/Update", (Device update) => { devices.Find(device => device.Id == update.Id).Note = update.Note; });
 app.MapPost("/api/User/SaveImage", async (HttpRequest request) =>
 {
